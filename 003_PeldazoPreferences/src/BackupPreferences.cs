@@ -1,0 +1,50 @@
+using System.IO;
+using Nap;
+
+namespace Peldazo.Preferences
+{
+	public class BackupPreferences : AbstractPreferencesNode
+	{
+		/// <summary>
+		/// Clears stored backup values, so the getters return their defaults until set again.
+		/// </summary>
+		public BackupPreferences(IPreferencesNode preferencesNode)
+        {
+            node = preferencesNode;
+            node.RemoveAllPreferences();
+        }
+
+		public bool AutoBackupOnSort
+		{
+			get { return this.node.GetBoolean("autoBackupOnSort", true); }
+			set { this.node.set_Value("autoBackupOnSort", value); }
+		}
+
+		public string BackupDir
+		{
+			get
+			{
+				// A relative folder is placed under AppDir. For example, the default "backups"
+				// with AppDir C:\Tool gives C:\Tool\backups. The stored value itself stays
+				// relative.
+				string dir = node.GetString("dir", "backups");
+				if (!Path.IsPathRooted(dir))
+				    dir = PeldazoPreferences.Default.AppPreferences.AppDir + "\\" + dir;
+                return dir;
+			}
+			set { this.node.set_Value("dir", value); }
+		}
+
+		public string BackupFile
+		{
+			get { return this.node.GetString("file", "backup.xml"); }
+			set { this.node.set_Value("file", value); }
+		}
+
+		public bool BackupAppendDate
+		{
+			get { return this.node.GetBoolean("appendDate", true); }
+			set	{ this.node.set_Value("appendDate", value); }
+		}
+	}
+}

@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace Peldazo.Main
+{
+    public partial class App : Application
+    {
+    }
+}
