@@ -109,11 +109,11 @@ namespace Peldazo.Templates
 		/// <returns></returns>
 		public override bool Equals(object obj)
 		{
-			// The cast throws for an object of another type and for null. Two matchers are equal
-			// only when they wrap the very same XmlElement instance. XmlNode keeps reference
-			// equality, so a cloned copy is not equal to its source.
-			AbstractMatchingNode mn = (AbstractMatchingNode)obj;
-			return this.Node.Equals(mn.Node);
+			// An object of another type, or null, is not equal. Two matchers are equal only when
+			// they wrap the very same XmlElement instance. XmlNode keeps reference equality, so a
+			// cloned copy is not equal to its source.
+			AbstractMatchingNode mn = obj as AbstractMatchingNode;
+			return mn != null && this.Node.Equals(mn.Node);
 		}
 		/// <summary>
 		/// Returns the hashcode of the underlying xml node.
@@ -603,12 +603,15 @@ namespace Peldazo.Templates
 							matchingMod.Outdated = modElement.GetAttribute("outdated").Equals("1");
 							matchingMod.Patch = modElement.GetAttribute("patch").Equals("1");
 							matchingMod.Required = modElement.GetAttribute("required").Equals("1");
+							matchingMod.Conflicts.Clear();
+							matchingMod.Dependencies.Clear();
+							matchingMod.Messages.Clear();
 
 							// Process conflict nodes
 							XmlNodeList conflictsParentNodes = modElement.GetElementsByTagName("conflicts");
 							int j = 0;
-							// Conflicts, dependencies and messages are appended to the mod and
-							// never cleared first. Each call adds one entry per element it finds.
+							// The mod's conflicts, dependencies and messages are replaced, so a
+							// populated mod holds its template's rules once.
 							for (j = 0; j < conflictsParentNodes.Count; j++)
 							{
 								XmlElement parentNode = (XmlElement)conflictsParentNodes.Item(j);
@@ -925,11 +928,12 @@ namespace Peldazo.Templates
 			}
 			set
 			{
-				// The setter is meant to leave a single "notes" element appended at the end of the
-				// mod.
-				foreach (XmlNode root in Node.GetElementsByTagName("notes"))
+				// The setter leaves a single "notes" element appended at the end of the mod. The
+				// list is live, so it is walked from its end.
+				XmlNodeList oldNotes = Node.GetElementsByTagName("notes");
+				for (int i = oldNotes.Count - 1; i >= 0; i--)
 				{
-					Node.RemoveChild(root);
+					Node.RemoveChild(oldNotes[i]);
 				}
 				XmlElement e = Node.OwnerDocument.CreateElement("notes");
 				e.InnerText = value;
@@ -1067,7 +1071,7 @@ namespace Peldazo.Templates
 				foreach (XmlElement parent in root)
 				{
 					XmlNodeList conflicts = parent.GetElementsByTagName("conflict");
-					if (runningCount + conflicts.Count < index)
+					if (runningCount + conflicts.Count <= index)
 					{
 						runningCount += conflicts.Count;
 					}
@@ -1146,7 +1150,7 @@ namespace Peldazo.Templates
 				foreach (XmlElement parent in root)
 				{
 					XmlNodeList conflicts = parent.GetElementsByTagName("conflict");
-					if (runningCount+conflicts.Count < index)
+					if (runningCount+conflicts.Count <= index)
 					{
 						runningCount += conflicts.Count;
 					}
@@ -1204,7 +1208,7 @@ namespace Peldazo.Templates
 				foreach (XmlElement parent in root)
 				{
 					XmlNodeList conflicts = parent.GetElementsByTagName("dependency");
-					if (runningCount + conflicts.Count < index)
+					if (runningCount + conflicts.Count <= index)
 					{
 						runningCount += conflicts.Count;
 					}
@@ -1231,7 +1235,7 @@ namespace Peldazo.Templates
 				foreach (XmlElement parent in root)
 				{
 					XmlNodeList conflicts = parent.GetElementsByTagName("dependency");
-					if (runningCount + conflicts.Count < index)
+					if (runningCount + conflicts.Count <= index)
 					{
 						runningCount += conflicts.Count;
 					}
@@ -1288,7 +1292,7 @@ namespace Peldazo.Templates
 				foreach (XmlElement parent in root)
 				{
 					XmlNodeList conflicts = parent.GetElementsByTagName("message");
-					if (runningCount + conflicts.Count < index)
+					if (runningCount + conflicts.Count <= index)
 					{
 						runningCount += conflicts.Count;
 					}
@@ -1315,7 +1319,7 @@ namespace Peldazo.Templates
 				foreach (XmlElement parent in root)
 				{
 					XmlNodeList conflicts = parent.GetElementsByTagName("message");
-					if (runningCount + conflicts.Count < index)
+					if (runningCount + conflicts.Count <= index)
 					{
 						runningCount += conflicts.Count;
 					}
@@ -1409,10 +1413,10 @@ namespace Peldazo.Templates
 		/// <returns></returns>
 		public override bool Equals(object obj)
 		{
-			// The cast throws for other types and for null. Equality holds only when both wrappers
-			// share the same element instance.
-			ModNode mn = (ModNode)obj;
-			return this.Node.Equals(mn.Node);
+			// Other types and null are not equal. Equality holds only when both wrappers share the
+			// same element instance.
+			ModNode mn = obj as ModNode;
+			return mn != null && this.Node.Equals(mn.Node);
 		}
 		/// <summary>
 		/// Returns the hashcode of the underlying xml node.

@@ -36,13 +36,12 @@ namespace Peldazo.Backups
 			Created = DateTime.Now;
 		}
 		/// <summary>
-		/// The dialog is shown at once, and File takes whatever name it holds afterwards, even when
-		/// the user cancels.
+		/// The dialog is shown at once; File takes the chosen name, or stays blank when the user
+		/// cancels.
 		/// </summary>
 		public PeldazoBackup(OpenBackupSelector openSelector)
 		{
-		    openSelector.Show();
-            File = openSelector.Dialog.FileName;
+            File = openSelector.Show() == DialogResult.OK ? openSelector.Dialog.FileName : "";
 			Created = DateTime.Now;
 		}
         public PeldazoBackup(OpenBackupSelector openSelector, ModCollection<Fallout3Mod> mods)
@@ -52,8 +51,7 @@ namespace Peldazo.Backups
         }
 		public PeldazoBackup(SaveBackupSelector saveSelector)
 		{
-            saveSelector.Show();
-            File = saveSelector.Dialog.FileName;
+            File = saveSelector.Show() == DialogResult.OK ? saveSelector.Dialog.FileName : "";
 			Created = DateTime.Now;
 		}
         public PeldazoBackup(SaveBackupSelector saveSelector, ModCollection<Fallout3Mod> mods)
@@ -81,6 +79,7 @@ namespace Peldazo.Backups
 		public void Backup(string toFile)
 		{
 			XmlSerializer serializer = new XmlSerializer(GetType());
+			Directory.CreateDirectory(Path.GetDirectoryName(toFile));
 			// FileMode.Create truncates an existing backup of the same name.
 			FileStream fstream = new FileStream(toFile, FileMode.Create);
 			try
@@ -129,9 +128,8 @@ namespace Peldazo.Backups
 				// DTD processing is prohibited and no resolver is set, so the backup XML cannot
 				// pull in external entities or expand DTD-defined ones while it is read.
 				var backup = (PeldazoBackup) serializer.Deserialize(XmlReader.Create(fstream, readerSettings)); 
-                // File is marked XmlIgnore, so this copies whatever the deserializer left there
-                // rather than the path that was read.
-                File = backup.File;
+                // File is marked XmlIgnore, so it is set to the path that was read.
+                File = fromFile;
                 Created = backup.Created;
                 // Deserialized mods come back with no owner links, so each mod is attached to the
                 // current game, and its conflicts, dependencies and messages are attached to that
@@ -192,9 +190,9 @@ namespace Peldazo.Backups
 			Dialog.DefaultExt = ".xml";
             Dialog.CheckFileExists = true;
 		}
-		public void Show()
+		public DialogResult Show()
 		{
-			Dialog.ShowDialog(Parent);	
+			return Dialog.ShowDialog(Parent);	
 		}
 	}
 	public class SaveBackupSelector
@@ -240,9 +238,9 @@ namespace Peldazo.Backups
 			Dialog.Title = "Save Backup";
 			Dialog.DefaultExt = ".xml";
 		}
-		public void Show()
+		public DialogResult Show()
 		{
-			Dialog.ShowDialog(Parent);	
+			return Dialog.ShowDialog(Parent);	
 		}
         public void something()
         { }

@@ -111,9 +111,8 @@ namespace GameLib.Fallout3
             }
             get
             {
-                // This is plain concatenation, so the registry path must already end with a
-                // directory separator for this to name the Data folder.
-                return GameDir + "Data";
+                // Combine adds the directory separator when the registry path lacks one.
+                return Path.Combine(GameDir, "Data");
             }
         }
 
@@ -160,7 +159,7 @@ namespace GameLib.Fallout3
         public override void ExportActiveMods()
         {
             ActiveMods.Export(PluginsFile, true);
-            OnGameChanged(new GameChangedEventArgs(GameChangeType.ExportActiveMods));
+            OnGameChanged(new GameChangedEventArgs(GameChangeType.ActiveModsExported));
         }
 
         /// <inheritdoc />
@@ -222,7 +221,7 @@ namespace GameLib.Fallout3
                     date = date.AddMilliseconds(increment);
                 }
             }
-            OnGameChanged(new GameChangedEventArgs(GameChangeType.ExportModLoadOrder));
+            OnGameChanged(new GameChangedEventArgs(GameChangeType.InstalledModsExported));
         }
 
         /// <inheritdoc />
@@ -237,7 +236,7 @@ namespace GameLib.Fallout3
                     ActiveMods.Clear();
                     ActiveMods.Import(PluginsFile);
                 }
-                OnGameChanged(new GameChangedEventArgs(GameChangeType.ImportedActiveMods));
+                OnGameChanged(new GameChangedEventArgs(GameChangeType.ActiveModsReset));
             }
         }
 
@@ -251,10 +250,15 @@ namespace GameLib.Fallout3
                     InstalledMods.Clear();
                     // Masters (.esm) are imported before plugins (.esp), and each group is sorted
                     // by write time. This keeps every master ahead of every plugin.
-                    InstalledMods.Import(ModDir, @"*.esm", SortType.LastWriteTime);
-                    InstalledMods.Import(ModDir, @"*.esp", SortType.LastWriteTime);
+                    InstalledMods.Import(ModDir, @"*.esm", SortType.TimeModified);
+                    // Plugins are sorted on their own and appended, so no plugin goes ahead of a
+                    // master.
+                    var plugins = new ModCollection<Fallout3Mod>(this);
+                    plugins.Import(ModDir, @"*.esp", SortType.TimeModified);
+                    foreach (var plugin in plugins)
+                        InstalledMods.Add(plugin);
                 }
-                OnGameChanged(new GameChangedEventArgs(GameChangeType.ImportedInstalledMods));
+                OnGameChanged(new GameChangedEventArgs(GameChangeType.InstalledModsReset));
             }
         }
 
@@ -267,7 +271,7 @@ namespace GameLib.Fallout3
                 ActiveMods.Add(theMod);
                 // The plugins file is rewritten on every single enable or disable.
                 ExportActiveMods();
-                OnGameChanged(new GameChangedEventArgs(GameChangeType.EnabledMod, theMod));
+                OnGameChanged(new GameChangedEventArgs(GameChangeType.ModEnabled, theMod));
             }
         }
 
@@ -280,7 +284,7 @@ namespace GameLib.Fallout3
                 // The file is exported before the DisabledMod event is raised, so handlers see the
                 // updated file.
                 ExportActiveMods();
-                OnGameChanged(new GameChangedEventArgs(GameChangeType.DisabledMod, theMod));
+                OnGameChanged(new GameChangedEventArgs(GameChangeType.ModDisabled, theMod));
             }
         }
 

@@ -114,17 +114,14 @@ namespace GameLib {
     }
 
     /// <summary>
-    /// Copies the items out first with ToArray, so passing ActiveMods itself still works only if
-    /// that array is taken before Clear empties the list; here Clear runs first, so the same
-    /// instance would end empty.
+    /// Copies the items out first with ToArray, before FromArray clears the list, so passing
+    /// ActiveMods itself keeps its mods.
     /// </summary>
     public virtual void SetActiveMods(IModCollection<T> mods) {
-      ActiveMods.Clear();
       ActiveMods.FromArray(mods.ToArray());
       OnGameChanged(new GameChangedEventArgs(GameChangeType.ActiveModsReset));
     }
     public virtual void SetInstalledMods(IModCollection<T> mods) {
-      InstalledMods.Clear();
       InstalledMods.FromArray(mods.ToArray());
       OnGameChanged(new GameChangedEventArgs(GameChangeType.InstalledModsReset));
     }

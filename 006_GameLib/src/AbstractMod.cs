@@ -175,7 +175,7 @@ namespace GameLib {
       OnModChanged(new ModChangedEventArgs(ModChangeType.MessageAdded, message));
     }
     public IModCollection<IMod> FindMatchingConflicts(IModCollection<IMod> modList) {
-      IModCollection<IMod> matches = new ModCollection<IMod>((IGame<IMod>) Owner);
+      IModCollection<IMod> matches = new ModCollection<IMod>(Owner as IGame<IMod>);
       // Collects other mods matched by any conflict; this mod itself is excluded because Equals
       // compares Id.
       foreach (IModConflict<IMod> conflict in Conflicts)
@@ -207,7 +207,7 @@ namespace GameLib {
       return matches;
     }
     public IModCollection<IMod> FindMatchingMessages(IModCollection<IMod> modList) {
-      IModCollection<IMod> matches = new ModCollection<IMod>((IGame<IMod>) Owner);
+      IModCollection<IMod> matches = new ModCollection<IMod>(Owner as IGame<IMod>);
       foreach (IModMessage<IMod> message in messages)
         if (message.Matches(modList, this))
           foreach (IMod mod in message.Match(modList, this))
@@ -216,7 +216,7 @@ namespace GameLib {
       return matches;
     }
     public IModCollection<IMod> FindMatchingDependencies(IModCollection<IMod> modList) {
-      IModCollection<IMod> matches = new ModCollection<IMod>((IGame<IMod>) Owner);
+      IModCollection<IMod> matches = new ModCollection<IMod>(Owner as IGame<IMod>);
       foreach (IModDependency<IMod> dependency in dependencies)
         if (dependency.Matches(modList, this))
           foreach (IMod mod in dependency.Match(modList, this))
@@ -273,9 +273,8 @@ namespace GameLib {
     }
 
     /// <summary>
-    /// Equality is case-insensitive on Id under the current culture, while GetHashCode uses the
-    /// case-sensitive string hash, so mods with Ids differing only in case are equal but may hash
-    /// differently. A null Id throws in both.
+    /// Equality and the hash are both case-insensitive on Id under the current culture, so mods
+    /// with Ids differing only in case are equal and hash alike. A null Id throws in both.
     /// </summary>
     public override bool Equals(Object obj) {
       if (!(obj is IMod)) return false;
@@ -285,7 +284,7 @@ namespace GameLib {
       return this.Id.Equals(mod.Id, StringComparison.CurrentCultureIgnoreCase);
     }
     public override int GetHashCode() {
-      return this.Id.GetHashCode();
+      return StringComparer.CurrentCultureIgnoreCase.GetHashCode(this.Id);
     }
     /// <summary>
     /// True as soon as one dependency is matched by no other mod in the list; for example with

@@ -120,19 +120,19 @@ namespace GameLib {
     }
     public bool HasMatchingConflicts() {
       foreach (T mod in this)
-        if (mod.HasMatchingConflicts((IModCollection<IMod>) this))
+        if (mod.HasMatchingConflicts(this))
           return true;
       return false;
     }
     public bool HasMatchingDependencies() {
       foreach (T mod in this)
-        if (mod.HasMatchingDependencies((IModCollection<IMod>) this))
+        if (mod.HasMatchingDependencies(this))
           return true;
       return false;
     }
     public bool HasMatchingMessages() {
       foreach (T mod in this)
-        if (mod.HasMatchingMessages((IModCollection<IMod>) this))
+        if (mod.HasMatchingMessages(this))
           return true;
       return false;
     }

@@ -26,7 +26,7 @@ namespace GameLib
         // The result collection is owned by the game of the matcher's owner mod, so ModMatcher,
         // its Owner and that mod's Owner must all be set before this is read. Each read runs the
         // matcher again over ModList and builds a new collection.
-        ModCollection<U> matches = new ModCollection<U>((IGame<U>)ModMatcher.Owner.Owner);
+        ModCollection<U> matches = new ModCollection<U>(ModMatcher.Owner.Owner as IGame<U>);
 
         // Output the matches using the enumerator.
         foreach (U mod in this.ModMatcher.Match(this.ModList))

@@ -11,6 +11,65 @@ namespace GameLib
     #region IModMatcher<T> Members
 
     /// <summary>
+    /// Called when a mod matches against this instance.
+    /// </summary>
+    public event System.EventHandler<ModMatcherEventArgs> ModMatchHandled;
+
+    /// <summary>
+    /// Called when a mod does not match against this instance.
+    /// </summary>
+    public event System.EventHandler<ModMatcherEventArgs> ModMatchUnhandled;
+
+    /// <summary>
+    /// Handles the mod: raises ModMatchHandled when it matches, otherwise ModMatchUnhandled.
+    /// </summary>
+    /// <param name="matcher">The matcher.</param>
+    /// <param name="conflictingMod">The conflicting mod.</param>
+    /// <returns>True if the mod was handled, false otherwise.</returns>
+    public virtual bool Handle(IModMatcher<IMod> matcher, IMod conflictingMod)
+    {
+      bool handled = conflictingMod is T && this.Matches((T)conflictingMod);
+      System.EventHandler<ModMatcherEventArgs> handler = handled ? this.ModMatchHandled : this.ModMatchUnhandled;
+      if (handler != null)
+      {
+        handler(this, new ModMatcherEventArgs(matcher, conflictingMod));
+      }
+
+      return handled;
+    }
+
+    /// <summary>
+    /// Match against the supplied list of mods, leaving out the mods of the exclude list.
+    /// </summary>
+    /// <param name="modList">The mod list.</param>
+    /// <param name="excludeMods">The mods to exclude.</param>
+    /// <returns>The list of mods that matched</returns>
+    public virtual IModCollection<T> Match(IModCollection<T> modList, IModCollection<T> excludeMods)
+    {
+      IModCollection<T> matches = new ModCollection<T>(modList.Owner);
+      foreach (T mod in modList)
+      {
+        if (this.Matches(mod) && !excludeMods.ContainsMod(mod))
+        {
+          matches.Add(mod);
+        }
+      }
+
+      return matches;
+    }
+
+    /// <summary>
+    /// Test if this mod matcher matched any of the mods in the given list, leaving out the mods of
+    /// the exclude list.
+    /// </summary>
+    /// <param name="modList">The mod list.</param>
+    /// <param name="excludeMods">The mods to exclude.</param>
+    public virtual bool Matches(IModCollection<T> modList, IModCollection<T> excludeMods)
+    {
+      return this.Match(modList, excludeMods).Count > 0;
+    }
+
+    /// <summary>
     /// Clones this instance.
     /// </summary>
     /// <returns>The clone.</returns>
@@ -82,7 +141,7 @@ namespace GameLib
     public virtual IModCollection<T> Match(IModCollection<T> modList, T excludeMod)
     {
       // Match all the other mods, excluding the given mod.
-      IModCollection<T> excludeCollection = new ModCollection<T>((IGame<T>)this.Owner.Owner);
+      IModCollection<T> excludeCollection = new ModCollection<T>(this.Owner.Owner as IGame<T>);
       // A one-element exclusion collection lets this overload reuse the collection-based Match.
       excludeCollection.Add(excludeMod);
 
@@ -97,7 +156,7 @@ namespace GameLib
     {
       // An empty exclusion collection excludes nothing beyond the owner, which Matches(T) already
       // skips.
-      return this.Matches(modList, (IModCollection<T>)new ModCollection<T>((IGame<T>)this.Owner.Owner));
+      return this.Matches(modList, (IModCollection<T>)new ModCollection<T>(this.Owner.Owner as IGame<T>));
     }
 
     /// <summary>
@@ -107,7 +166,7 @@ namespace GameLib
     /// <param name="excludeMod">The mod to exclude.</param>
     public virtual bool Matches(IModCollection<T> modList, IMod excludeMod)
     {
-      IModCollection<T> excludeCollection = new ModCollection<T>((IGame<T>)this.Owner.Owner);
+      IModCollection<T> excludeCollection = new ModCollection<T>(this.Owner.Owner as IGame<T>);
       // The cast to T throws if excludeMod is not of the matcher's mod type.
       excludeCollection.Add((T)excludeMod);
 

@@ -83,7 +83,7 @@ namespace GameLib
       {
         // An empty value reads as the default rating of -1. Reading creates the rating element if
         // it is missing, which the next Save writes.
-        string value = this.GetPreferenceElement("rating").Value;
+        string value = this.GetPreferenceElement("rating").InnerText;
         if (string.IsNullOrEmpty(value))
         {
           // Default rating is -1.
@@ -106,7 +106,7 @@ namespace GameLib
           throw new IntegerOutOfRangeException(value);
         }
 
-        this.GetPreferenceElement("rating").Value = value.ToString(CultureInfo.CurrentCulture);
+        this.GetPreferenceElement("rating").InnerText = value.ToString(CultureInfo.CurrentCulture);
       }
     }
 
@@ -122,7 +122,7 @@ namespace GameLib
         // document.
         foreach (XmlElement conflict in this.GetPreferenceElement("ignored-conflict-patterns").GetElementsByTagName("ignored-conflict-pattern"))
         {
-          conflicts.Add(conflict.Value);
+          conflicts.Add(conflict.InnerText);
         }
 
         return conflicts;
@@ -137,7 +137,7 @@ namespace GameLib
           foreach (string conflict in value)
           {
             XmlElement element = this.DomDocument.CreateElement("ignored-conflict-pattern");
-            element.Value = conflict;
+            element.InnerText = conflict;
             this.GetPreferenceElement("ignored-conflict-patterns").AppendChild(element);
           }
         }
@@ -154,7 +154,7 @@ namespace GameLib
         IList<string> dependencies = new Collection<string>();
         foreach (XmlElement dependency in this.GetPreferenceElement("ignored-dependency-patterns").GetElementsByTagName("ignored-dependency-pattern"))
         {
-          dependencies.Add(dependency.Value);
+          dependencies.Add(dependency.InnerText);
         }
 
         return dependencies;
@@ -168,7 +168,7 @@ namespace GameLib
           foreach (string dependency in value)
           {
             XmlElement element = this.DomDocument.CreateElement("ignored-dependency-pattern");
-            element.Value = dependency;
+            element.InnerText = dependency;
             this.GetPreferenceElement("ignored-dependency-patterns").AppendChild(element);
           }
         }
@@ -185,7 +185,7 @@ namespace GameLib
         IList<string> messages = new Collection<string>();
         foreach (XmlElement message in this.GetPreferenceElement("ignored-message-patterns").GetElementsByTagName("ignored-message-pattern"))
         {
-          messages.Add(message.Value);
+          messages.Add(message.InnerText);
         }
 
         return messages;
@@ -199,7 +199,7 @@ namespace GameLib
           foreach (string message in value)
           {
             XmlElement element = this.DomDocument.CreateElement("ignored-message-pattern");
-            element.Value = message;
+            element.InnerText = message;
             this.GetPreferenceElement("ignored-message-patterns").AppendChild(element);
           }
         }
@@ -219,9 +219,9 @@ namespace GameLib
         // GetOrderingInformation first creates any missing child elements, so the [0] lookups find
         // an element. int.Parse throws when the index or priority text is empty or not a number.
         IModOrderingInformation modOrderingInfo = new ModOrderingInformation(
-          orderingInfo.GetElementsByTagName("group")[0].Value,
-          int.Parse(orderingInfo.GetElementsByTagName("index")[0].Value, CultureInfo.CurrentCulture),
-          int.Parse(orderingInfo.GetElementsByTagName("priority")[0].Value, CultureInfo.CurrentCulture));
+          orderingInfo.GetElementsByTagName("group")[0].InnerText,
+          int.Parse(orderingInfo.GetElementsByTagName("index")[0].InnerText, CultureInfo.CurrentCulture),
+          int.Parse(orderingInfo.GetElementsByTagName("priority")[0].InnerText, CultureInfo.CurrentCulture));
 
         // Parse the load-before element.
         foreach (XmlElement node in orderingInfo.GetElementsByTagName("load-before")[0].ChildNodes)
@@ -229,7 +229,7 @@ namespace GameLib
           // Only "pattern" children count; other content of load-before and load-after is skipped.
           if (node.NodeType.Equals(XmlNodeType.Element) && node.Name.Equals("pattern"))
           {
-            modOrderingInfo.LoadBefore.Add(node.Value);
+            modOrderingInfo.LoadBefore.Add(node.InnerText);
           }
         }
 
@@ -238,7 +238,7 @@ namespace GameLib
         {
           if (node.NodeType.Equals(XmlNodeType.Element) && node.Name.Equals("pattern"))
           {
-            modOrderingInfo.LoadAfter.Add(node.Value);
+            modOrderingInfo.LoadAfter.Add(node.InnerText);
           }
         }
 
@@ -251,9 +251,9 @@ namespace GameLib
         if (value != null)
         {
           XmlElement orderingInfo = this.GetOrderingInformation();
-          orderingInfo.GetElementsByTagName("group")[0].Value = value.Group;
-          orderingInfo.GetElementsByTagName("index")[0].Value = value.Index.ToString(CultureInfo.CurrentCulture);
-          orderingInfo.GetElementsByTagName("priority")[0].Value = value.Priority.ToString(CultureInfo.CurrentCulture);
+          orderingInfo.GetElementsByTagName("group")[0].InnerText = value.Group;
+          orderingInfo.GetElementsByTagName("index")[0].InnerText = value.Index.ToString(CultureInfo.CurrentCulture);
+          orderingInfo.GetElementsByTagName("priority")[0].InnerText = value.Priority.ToString(CultureInfo.CurrentCulture);
 
           // Append each LoadBefore pattern.
           XmlNode nodeLoadBefore = orderingInfo.GetElementsByTagName("load-before")[0];
@@ -263,7 +263,7 @@ namespace GameLib
           {
             // Append the LoadBefore node.
             XmlElement element = this.DomDocument.CreateElement("pattern");
-            element.Value = loadBefore;
+            element.InnerText = loadBefore;
             nodeLoadBefore.AppendChild(element);
           }
 
@@ -273,7 +273,7 @@ namespace GameLib
           {
             // Append the LoadAfter node.
             XmlElement element = this.DomDocument.CreateElement("pattern");
-            element.Value = loadAfter;
+            element.InnerText = loadAfter;
             nodeLoadAfter.AppendChild(element);
           }
         }

@@ -3,7 +3,7 @@ namespace GameLib
   /// <summary>
   /// Provides the properties and methods of a game.
   /// </summary>
-  public class BaseGame : AbstractGame<BaseMod>
+  public abstract class BaseGame : AbstractGame<BaseMod>
   {
     #region IGame Members
 

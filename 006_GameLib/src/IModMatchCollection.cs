@@ -1,6 +1,13 @@
 namespace GameLib
 {
   /// <summary>
+  /// The non-generic base of IModMatchCollection&lt;T, U&gt;.
+  /// </summary>
+  public interface IModMatchCollection
+  {
+  }
+
+  /// <summary>
   /// Defines the IModMatchCollection interface.
   /// </summary>
   /// <typeparam name="T">The type of the IModMatcher.</typeparam>

@@ -26,9 +26,11 @@ namespace GameLib
 
   /// <summary>
   /// Identifies the conflicts, dependencies and messages matching a mod.
+  /// Also implements non-generic IModMatcher and ICloneable, so matchers can be copied and handled
+  /// without knowing T.
   /// </summary>
   /// <typeparam name="T">The type of mod.</typeparam>
-  public interface IModMatcher<T> : IModMatcher where T : IMod
+  public interface IModMatcher<T> : IModMatcher, System.ICloneable where T : IMod
   {
     /// <summary>
     /// Called when file patterns matches against this instance.
@@ -94,6 +96,22 @@ namespace GameLib
     bool Matches(T theMod);
 
     /// <summary>
+    /// Determines whether any mod of the given list matches.
+    /// </summary>
+    /// <param name="modList">The mod list.</param>
+    bool Matches(IModCollection<T> modList);
+
+    /// <summary>
+    /// Matches accepts any IMod to exclude, while Match requires a T.
+    /// </summary>
+    bool Matches(IModCollection<T> modList, IMod excludeMod);
+
+    /// <summary>
+    /// Determines whether any mod of the given list, other than the excluded mods, matches.
+    /// </summary>
+    bool Matches(IModCollection<T> modList, IModCollection<T> excludeMods);
+
+    /// <summary>
     /// Match against the supplied list of mods and returns a list of mods that matched the matcher.
     /// </summary>
     /// <param name="modList">The mod list.</param>
@@ -107,5 +125,13 @@ namespace GameLib
     /// <param name="excludeMod">The mod to exclude.</param>
     /// <returns>The list of mods that matched the matcher.</returns>
     IModCollection<T> Match(IModCollection<T> modList, T excludeMod);
+
+    /// <summary>
+    /// Match against the supplied list of mods and excludes the mods in the exclude list.
+    /// </summary>
+    /// <param name="modList">The mod list.</param>
+    /// <param name="excludeMods">The mods to exclude.</param>
+    /// <returns>The list of mods that matched the matcher.</returns>
+    IModCollection<T> Match(IModCollection<T> modList, IModCollection<T> excludeMods);
   }
 }

@@ -71,6 +71,9 @@ namespace GameLib
       System.Runtime.Serialization.StreamingContext context)
       : base(info, context)
     {
+      this.Value = info.GetInt32("Value");
+      this.Minimum = info.GetInt32("Minimum");
+      this.Maximum = info.GetInt32("Maximum");
     }
     #endregion
 
@@ -98,9 +101,10 @@ namespace GameLib
     [SecurityPermissionAttribute(SecurityAction.LinkDemand, Flags = SecurityPermissionFlag.SerializationFormatter)]
     public override void GetObjectData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
     {
-      // Only the base exception data is written to info. Value, Minimum and Maximum are not
-      // stored.
       base.GetObjectData(info, context);
+      info.AddValue("Value", this.Value);
+      info.AddValue("Minimum", this.Minimum);
+      info.AddValue("Maximum", this.Maximum);
     }
   }
 }

@@ -11,7 +11,7 @@ namespace GameLib
   /// </summary>
   public class PropertyComparer<T> : IComparer<T> where T : IMod
   {
-    private readonly IComparer comparer;
+    private IComparer comparer;
 
     private PropertyDescriptor propertyDescriptor;
 
@@ -19,12 +19,7 @@ namespace GameLib
 
     public PropertyComparer(PropertyDescriptor property, ListSortDirection direction)
     {
-      this.propertyDescriptor = property;
-      // Comparer<T>.Default for the property's type is fetched by reflection, so values compare by
-      // that type's own ordering. Values whose type has no ordering throw when compared.
-      Type comparerConstructor = typeof(Comparer<>).MakeGenericType(property.PropertyType);
-      this.comparer = (IComparer)comparerConstructor.InvokeMember("Default", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.GetProperty | System.Reflection.BindingFlags.Public, null, null, null, CultureInfo.CurrentCulture);
-
+      this.SetPropertyDescriptor(property);
       this.SetListSortDirection(direction);
     }
 
@@ -35,8 +30,7 @@ namespace GameLib
     }
 
     /// <summary>
-    /// The inner comparer is not rebuilt, so the new property must have the same type as the one
-    /// given to the constructor.
+    /// The inner comparer is rebuilt for the new property's type.
     /// </summary>
     public void SetPropertyAndDirection(PropertyDescriptor descriptor, ListSortDirection direction)
     {
@@ -47,6 +41,10 @@ namespace GameLib
     private void SetPropertyDescriptor(PropertyDescriptor descriptor)
     {
       this.propertyDescriptor = descriptor;
+      // Comparer<T>.Default for the property's type is fetched by reflection, so values compare by
+      // that type's own ordering. Values whose type has no ordering throw when compared.
+      Type comparerConstructor = typeof(Comparer<>).MakeGenericType(descriptor.PropertyType);
+      this.comparer = (IComparer)comparerConstructor.InvokeMember("Default", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.GetProperty | System.Reflection.BindingFlags.Public, null, null, null, CultureInfo.CurrentCulture);
     }
 
     private void SetListSortDirection(ListSortDirection direction)
