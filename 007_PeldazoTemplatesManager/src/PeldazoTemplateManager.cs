@@ -305,9 +305,9 @@ namespace Peldazo.Templates.Manager
             // check for duplicates
             foreach (ModNode node in SelectedTemplate.Mods)
             {
-                // Ids must be unique within a template. The comparison is exact and
-                // case-sensitive, and on a match nothing is added.
-                if (node.Id.Equals(mod.Id))
+                // Ids must be unique within a template. The comparison ignores case, like every
+                // other id lookup in the templates, and on a match nothing is added.
+                if (node.Id.Equals(mod.Id, StringComparison.CurrentCultureIgnoreCase))
                 {
                     MessageBox.Show("Mod already exists in the template");
                     return;
@@ -329,6 +329,7 @@ namespace Peldazo.Templates.Manager
 
             templateTable.SetObjects(SelectedTemplate.Mods);
             templateTable.SelectedIndex = selectedIndex;
+            SelectedTemplate.Save();
         }
 
         /// <summary>
@@ -368,6 +369,7 @@ namespace Peldazo.Templates.Manager
                 SelectedTemplate.Remove((ModNode)templateTable.GetModelObject(selIndex));
             }
             templateTable.SetObjects(SelectedTemplate.Mods);
+            SelectedTemplate.Save();
         }
 
         /// <summary>
@@ -407,9 +409,10 @@ namespace Peldazo.Templates.Manager
             {
                 ModNode node = (ModNode)templateTable.GetModelObject(selIndex);
                 moved.Add(node);
-                // The target is the row above, and for moving down the row below, as indexed
-                // before any move in this loop.
-                ModNode target = (ModNode)templateTable.GetModelObject(selIndex - 1);
+                // The target is the mod above, and for moving down the mod below, in the template
+                // as the earlier moves of this loop left it.
+                List<ModNode> mods = SelectedTemplate.Mods;
+                ModNode target = mods[mods.IndexOf(node) - 1];
                 SelectedTemplate.InsertBefore(node, target);
             }
             templateTable.SetObjects(SelectedTemplate.Mods);
@@ -425,11 +428,13 @@ namespace Peldazo.Templates.Manager
         private void moveModDownButton_Click(object sender, EventArgs e)
         {
             List<ModNode> moved = new List<ModNode>();
-            foreach (int selIndex in templateTable.SelectedIndices)
+            // The lowest selected mod moves first, so each one passes a mod that is not moving.
+            for (int i = templateTable.SelectedIndices.Count - 1; i >= 0; i--)
             {
-                ModNode node = (ModNode)templateTable.GetModelObject(selIndex);
+                ModNode node = (ModNode)templateTable.GetModelObject(templateTable.SelectedIndices[i]);
                 moved.Add(node);
-                ModNode target = (ModNode)templateTable.GetModelObject(selIndex + 1); 
+                List<ModNode> mods = SelectedTemplate.Mods;
+                ModNode target = mods[mods.IndexOf(node) + 1]; 
                 SelectedTemplate.InsertAfter(node, target);
             }
             templateTable.SetObjects(SelectedTemplate.Mods);
