@@ -44,12 +44,12 @@ namespace Peldazo.Main
         private void AutoBackup()
         {
             // Quick backup takes a generated file name, so no file dialog is shown.
-            Backup(new PeldazoBackup(PeldazoBackup.NewBackupFile(), PeldazoPreferences.Default.AppPreferences.Game.InstalledMods));
+            Backup(new PeldazoBackup(PeldazoBackup.NewBackupFile(), (ModCollection<Fallout3Mod>)PeldazoPreferences.Default.AppPreferences.Game.InstalledMods));
         }
 
         private void Backup()
         {
-            Backup(new PeldazoBackup(new SaveBackupSelector(), PeldazoPreferences.Default.AppPreferences.Game.InstalledMods));
+            Backup(new PeldazoBackup(new SaveBackupSelector(), (ModCollection<Fallout3Mod>)PeldazoPreferences.Default.AppPreferences.Game.InstalledMods));
         }
 
         /// <summary>
@@ -99,8 +99,8 @@ namespace Peldazo.Main
         {
             Fallout3Game game = PeldazoPreferences.Default.AppPreferences.Game;
             game.GameChanged += this.game_GameChanged;
-            game.ActiveMods.ListChanged += ActiveMods_ListChanged;
-            game.InstalledMods.ListChanged += InstalledMods_ListChanged;
+            ((IBindingList)game.ActiveMods).ListChanged += ActiveMods_ListChanged;
+            ((IBindingList)game.InstalledMods).ListChanged += InstalledMods_ListChanged;
         }
 
         /// <summary>
@@ -127,7 +127,7 @@ namespace Peldazo.Main
         public void Restore()
         {
             Fallout3Game game = PeldazoPreferences.Default.AppPreferences.Game;
-            PeldazoBackup backup = new PeldazoBackup(new OpenBackupSelector(), game.InstalledMods);
+            PeldazoBackup backup = new PeldazoBackup(new OpenBackupSelector(), (ModCollection<Fallout3Mod>)game.InstalledMods);
             if (backup.File != "")
             {
                 backup.Restore();
@@ -172,6 +172,8 @@ namespace Peldazo.Main
         public void ShowTemplateManager()
         {
             PeldazoTemplateManager templateManager = new PeldazoTemplateManager();
+            // A template made or deleted in the manager reaches Select Template once it closes.
+            templateManager.FormClosed += (sender, e) => this.SetupTemplateList();
             templateManager.Show();
         }
 
@@ -305,12 +307,12 @@ namespace Peldazo.Main
         {
             switch (e.ChangeType)
             {
-                case GameChangeType.UpdateActiveMod:
+                case GameChangeType.ActiveModChanged:
                     // The changed mod must already be in Mods. It is replaced at its own index, so
                     // the list order is kept.
                     this.Model.Mods[this.Model.Mods.IndexOf((Fallout3Mod)e.Value)] = (Fallout3Mod)e.Value;
                     break;
-                case GameChangeType.UpdateInstalledMod:
+                case GameChangeType.InstalledModChanged:
                     this.Model.Mods[this.Model.Mods.IndexOf((Fallout3Mod)e.Value)] = (Fallout3Mod)e.Value;
                     break;
             }

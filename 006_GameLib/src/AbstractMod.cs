@@ -251,14 +251,13 @@ namespace GameLib {
     }
     public bool HasMatchingMessages<T>(IModCollection<T> modList) where T : IMod {
       if (messages.Count > 0) {
-        // A message with no file pattern counts as matching regardless of the other active mods.
+        // A message with no file pattern counts as matching regardless of the other active mods;
+        // an IfMissing message matches when no other mod of the list matches its pattern.
         foreach (IModMessage<IMod> msg in messages)
           if (String.IsNullOrEmpty(msg.FilePattern))
             return true;
-          else
-            foreach (T mod in modList)
-              if (!mod.Equals(this) && msg.Matches(mod))
-                return true;
+          else if (msg.IfMissing != modList.Any(mod => !mod.Equals(this) && msg.Matches(mod)))
+            return true;
       }
       return false;
     }
