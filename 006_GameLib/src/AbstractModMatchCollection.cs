@@ -23,9 +23,9 @@ namespace GameLib
     {
       get
       {
-        // The result collection is owned by the game of the matcher's owner mod, so ModMatcher,
-        // its Owner and that mod's Owner must all be set before this is read. Each read runs the
-        // matcher again over ModList and builds a new collection.
+        // The result collection is owned by the game of the matcher's owner mod when that game
+        // holds mods of type U, else by none, so ModMatcher and its Owner must be set before this
+        // is read. Each read runs the matcher again over ModList and builds a new collection.
         ModCollection<U> matches = new ModCollection<U>(ModMatcher.Owner.Owner as IGame<U>);
 
         // Output the matches using the enumerator.

@@ -14,8 +14,8 @@ namespace GameLib
     /// <param name="modList">The mod list.</param>
     public ModMatchCollection(T modMatcher, IModCollection<U> modList)
     {
-      // The matcher needs an Owner mod with a game, because Matches builds its result collection
-      // from that game.
+      // The matcher needs an Owner mod, because Matches builds its result collection from that
+      // mod's game.
       this.ModMatcher = modMatcher;
       this.ModList = modList;
     }

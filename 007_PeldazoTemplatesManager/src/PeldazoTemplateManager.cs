@@ -8,8 +8,8 @@ namespace Peldazo.Templates.Manager
 {
     /// <summary>
     /// Two-pane window: the left list holds template file names without ".xml", and the right table
-    /// shows the mods of SelectedTemplate in load order. Reorders, copies and mod-view edits write
-    /// back to the template file.
+    /// shows the mods of SelectedTemplate in load order. Adds, removals, reorders, copies and mod-view
+    /// edits write back to the template file.
     /// </summary>
     public class PeldazoTemplateManager : Form
     {
