@@ -281,7 +281,7 @@ namespace GameLib.Fallout3
             if (IsActive(theMod))
             {
                 ActiveMods.RemoveMod(theMod);
-                // The file is exported before the DisabledMod event is raised, so handlers see the
+                // The file is exported before the ModDisabled event is raised, so handlers see the
                 // updated file.
                 ExportActiveMods();
                 OnGameChanged(new GameChangedEventArgs(GameChangeType.ModDisabled, theMod));
