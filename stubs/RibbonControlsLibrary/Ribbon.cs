@@ -29,16 +29,6 @@ namespace Microsoft.Windows.Controls.Ribbon
         public string ToolTipTitle { get; set; }
         public string ToolTipDescription { get; set; }
 
-        /// <summary>Shows the command's label and tool tip on the control.</summary>
-        internal static void Show(HeaderedItemsControl control, ICommand command)
-        {
-            RibbonCommand ribbonCommand = command as RibbonCommand;
-            if (ribbonCommand == null)
-                return;
-            control.Header = ribbonCommand.LabelTitle;
-            control.ToolTip = ribbonCommand.ToolTip;
-        }
-
         internal object ToolTip
         {
             get { return ToolTipTitle == null ? null : (ToolTipTitle + "\n" + ToolTipDescription).Trim(); }
@@ -152,8 +142,12 @@ namespace Microsoft.Windows.Controls.Ribbon
         protected override void OnPropertyChanged(DependencyPropertyChangedEventArgs e)
         {
             base.OnPropertyChanged(e);
-            if (e.Property == CommandProperty)
-                RibbonCommand.Show(this, Command);
+            RibbonCommand command = e.NewValue as RibbonCommand;
+            if (e.Property == CommandProperty && command != null)
+            {
+                Header = command.LabelTitle;
+                ToolTip = command.ToolTip;
+            }
         }
 
         protected override void OnPreviewMouseLeftButtonDown(MouseButtonEventArgs e)
