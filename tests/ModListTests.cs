@@ -38,6 +38,36 @@ namespace Peldazo.Tests
             Assert.Equal(5, list.Import(file));
             Assert.Equal(Ids((ModCollection<Fallout3Mod>)FakeInstall.Game.InstalledMods), Ids(list));
             Assert.Equal("Anchorage", list["Anchorage.esm"].Title);
+
+            ModCollection<Fallout3Mod> sorted = NewList();
+            sorted.Import(file, SortType.FileName);
+            Assert.Equal(new[] { "Alpha.esp", "Anchorage.esm", "Beta.esp", "Early.esp", "Fallout3.esm" }, Ids(sorted));
+        }
+
+        [Fact]
+        public void GamesListsAndModsCloneWithoutTheirHandlers()
+        {
+            Fallout3Game game = FakeInstall.Game;
+            Fallout3Mod beta = game.InstalledMods["Beta.esp"];
+            beta.AddConflict(new ModConflict<IMod>(beta, null, "alpha", "Alpha breaks Beta", false));
+            int changes = 0;
+            EventHandler<GameChangedEventArgs> counter = (sender, e) => changes++;
+            game.GameChanged += counter;
+            beta.ModChanged += (sender, e) => changes++;
+            try
+            {
+                Fallout3Game copy = (Fallout3Game)game.Clone();
+                Assert.Equal(Ids((ModCollection<Fallout3Mod>)game.InstalledMods), Ids((ModCollection<Fallout3Mod>)copy.InstalledMods));
+                Assert.Equal(5, ((ModCollection<Fallout3Mod>)game.InstalledMods.Clone()).Count);
+                Fallout3Mod betaCopy = (Fallout3Mod)beta.Clone();
+                Assert.Equal("alpha", betaCopy.Conflicts.Single().FilePattern);
+                betaCopy.Title = "Copy";
+                Assert.Equal(0, changes);
+            }
+            finally
+            {
+                game.GameChanged -= counter;
+            }
         }
 
         [Fact]

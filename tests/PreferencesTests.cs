@@ -1,5 +1,5 @@
 using System.Drawing;
-using System.Xml;
+using System.IO;
 using GameLib;
 using Peldazo.Preferences;
 using Xunit;
@@ -35,27 +35,30 @@ namespace Peldazo.Tests
                 Assert.Equal("messageColor1B", changed);
                 Prefs.LogPreferences.LogDir = FakeInstall.Root;
                 Assert.Equal(FakeInstall.Root, Prefs.LogPreferences.LogDir);
+                Prefs.TemplatePreferences.TemplateFile = "Other.xml";
+                Prefs restarted = new Prefs();
+                Assert.Equal(FakeInstall.Root, restarted.LogPreferences.LogDir);
+                Assert.Equal("Other.xml", restarted.TemplatePreferences.TemplateFile);
             }
             finally
             {
                 Prefs.GuiPreferences.MessageBackColor = Color.FromArgb(173, 255, 47);
                 Prefs.LogPreferences.LogDir = "logs";
+                Prefs.TemplatePreferences.TemplateFile = "Default.xml";
             }
         }
 
         private class XmlModPreferences : AbstractModPreferences
         {
-            public XmlModPreferences()
-            {
-                DomDocument = new XmlDocument();
-                DomDocument.LoadXml("<preferences />");
-            }
         }
 
         [Fact]
-        public void ModPreferencesKeepTheirValuesInTheDocument()
+        public void ModPreferencesKeepTheirValuesInTheirFile()
         {
-            XmlModPreferences preferences = new XmlModPreferences();
+            Assert.Equal(-1, new XmlModPreferences().Rating);
+            string file = Path.Combine(FakeInstall.Root, "mod-preferences.xml");
+            File.Delete(file);
+            XmlModPreferences preferences = new XmlModPreferences { FilePath = file };
             Assert.Equal(-1, preferences.Rating);
             preferences.Rating = 4;
             preferences.IgnoredConflictPatterns = new[] { "a.esp" };
@@ -70,6 +73,8 @@ namespace Peldazo.Tests
             Assert.Equal(2, read.Index);
             Assert.Equal(3, read.Priority);
             Assert.Equal(new[] { "b.esp" }, read.LoadAfter);
+            preferences.Save();
+            Assert.Equal(4, new XmlModPreferences { FilePath = file }.Rating);
             Assert.Throws<IntegerOutOfRangeException>(() => preferences.Rating = 6);
         }
     }

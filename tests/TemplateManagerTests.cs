@@ -113,9 +113,21 @@ namespace Peldazo.Tests
             Table.SelectObjects(new[] { Table.GetModelObject(1), Table.GetModelObject(2) });
             Field<ToolStripButton>("moveModUpButton").PerformClick();
             Assert.Equal(new[] { "Alpha.esp", "Beta.esp", "Fallout3.esm" }, IdsOnDisk());
+            Field<ToolStripButton>("moveModUpButton").PerformClick();
+            Assert.Equal(new[] { "Alpha.esp", "Beta.esp", "Fallout3.esm" }, IdsOnDisk());
 
             Field<ToolStripButton>("moveModDownButton").PerformClick();
             Assert.Equal(new[] { "Fallout3.esm", "Alpha.esp", "Beta.esp" }, IdsOnDisk());
+            Field<ToolStripButton>("moveModDownButton").PerformClick();
+            Assert.Equal(new[] { "Fallout3.esm", "Alpha.esp", "Beta.esp" }, IdsOnDisk());
+        }
+
+        [Fact]
+        public void AnEmptyTemplateFolderOpensWithNoTemplate()
+        {
+            foreach (string file in Directory.GetFiles(FakeInstall.TemplateDir))
+                File.Delete(file);
+            Assert.Null(Record.Exception(() => new PeldazoTemplateManager().Dispose()));
         }
 
         [Fact]

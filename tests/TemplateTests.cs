@@ -91,6 +91,7 @@ namespace Peldazo.Tests
         {
             ModNode beta = new PeldazoTemplate(TemplateFile("Default.xml"))["Beta.esp"];
             beta.Notes = "first";
+            beta.GetConflict(0).Node.AppendChild(beta.Node.OwnerDocument.CreateElement("notes")).InnerText = "nested";
             beta.Notes = "second";
             Assert.Equal("second", beta.Notes);
             Assert.Equal(1, beta.Node.GetElementsByTagName("notes").Count);
@@ -109,12 +110,14 @@ namespace Peldazo.Tests
         public void PopulateAndSortAFallout3List()
         {
             PeldazoTemplate template = new PeldazoTemplate(TemplateFile("Default.xml"));
+            template["Alpha.esp"].Obsolete = true;
             IModCollection<Fallout3Mod> installed = FakeInstall.Game.InstalledMods;
             template.Populate(installed, FakeInstall.Game.ModDir);
             template.Populate(installed, FakeInstall.Game.ModDir);
             Fallout3Mod beta = installed["Beta.esp"];
             Assert.Equal("Beta Mod", beta.Title);
             Assert.True(installed["Alpha.esp"].RequiresFose);
+            Assert.True(installed["Alpha.esp"].Obsolete);
             Assert.Single(beta.Conflicts);
             Assert.Single(beta.Dependencies);
             Assert.Equal(2, beta.Messages.Count);

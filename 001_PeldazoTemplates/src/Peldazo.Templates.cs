@@ -600,7 +600,7 @@ namespace Peldazo.Templates
 							// flag is always overwritten, so a missing attribute clears a flag
 							// that was set earlier.
 							matchingMod.RequiresFose = modElement.GetAttribute("requiresFose").Equals("1");
-							matchingMod.Outdated = modElement.GetAttribute("outdated").Equals("1");
+							matchingMod.Obsolete = modElement.GetAttribute("obsolete").Equals("1");
 							matchingMod.Patch = modElement.GetAttribute("patch").Equals("1");
 							matchingMod.Required = modElement.GetAttribute("required").Equals("1");
 							matchingMod.Conflicts.Clear();
@@ -928,12 +928,13 @@ namespace Peldazo.Templates
 			}
 			set
 			{
-				// The setter leaves a single "notes" element appended at the end of the mod. The
-				// list is live, so it is walked from its end.
+				// The setter leaves a single "notes" element appended at the end of the mod, in place
+				// of every "notes" element the getter reads. The list is live, so it is walked from
+				// its end.
 				XmlNodeList oldNotes = Node.GetElementsByTagName("notes");
 				for (int i = oldNotes.Count - 1; i >= 0; i--)
 				{
-					Node.RemoveChild(oldNotes[i]);
+					oldNotes[i].ParentNode.RemoveChild(oldNotes[i]);
 				}
 				XmlElement e = Node.OwnerDocument.CreateElement("notes");
 				e.InnerText = value;

@@ -6,12 +6,11 @@ namespace Peldazo.Preferences
 	public class BackupPreferences : AbstractPreferencesNode
 	{
 		/// <summary>
-		/// Clears stored backup values, so the getters return their defaults until set again.
+		/// Keeps the backup values under the given node, so they last from one start to the next.
 		/// </summary>
 		public BackupPreferences(IPreferencesNode preferencesNode)
         {
             node = preferencesNode;
-            node.RemoveAllPreferences();
         }
 
 		public bool AutoBackupOnSort

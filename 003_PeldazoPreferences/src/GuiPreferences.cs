@@ -6,12 +6,11 @@ namespace Peldazo.Preferences
     public class GuiPreferences : AbstractPreferencesNode
     {
         /// <summary>
-        /// Clears stored colour settings, so every colour returns to its default until set again.
+        /// Keeps the colour settings under the given node, so they last from one start to the next.
         /// </summary>
         public GuiPreferences(IPreferencesNode preferencesNode)
         {
             node = preferencesNode;
-            node.RemoveAllPreferences();
         }
 
         public bool ColorConflicts

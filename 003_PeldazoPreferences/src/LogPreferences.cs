@@ -6,12 +6,11 @@ namespace Peldazo.Preferences
 	public class LogPreferences : AbstractPreferencesNode
 	{
         /// <summary>
-        /// Clears stored log values, so the getters return their defaults until set again.
+        /// Keeps the log values under the given node, so they last from one start to the next.
         /// </summary>
         public LogPreferences(IPreferencesNode preferencesNode)
         {
             node = preferencesNode;
-            node.RemoveAllPreferences();
         }
 
 		public bool EnableLog {

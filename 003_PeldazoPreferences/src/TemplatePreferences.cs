@@ -6,13 +6,12 @@ namespace Peldazo.Preferences
 	public class TemplatePreferences : AbstractPreferencesNode
 	{
         /// <summary>
-        /// Clears the stored template and schema values, so the getters return their defaults until
-        /// set again.
+        /// Keeps the template and schema values under the given node, so they last from one start to
+        /// the next.
         /// </summary>
         public TemplatePreferences(IPreferencesNode preferencesNode)
         {
             node = preferencesNode;
-            node.RemoveAllPreferences();
         }
 
 		public string TemplateDir

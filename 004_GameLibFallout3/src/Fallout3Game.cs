@@ -8,6 +8,7 @@ namespace GameLib.Fallout3
     /// <summary>
     /// Represents Fallout 3, in which mods are named plugins.
     /// </summary>
+    [Serializable]
     public class Fallout3Game : AbstractGame<Fallout3Mod>
     {
         /// <summary>
@@ -79,13 +80,15 @@ namespace GameLib.Fallout3
                     key = @"SOFTWARE\Bethesda Softworks\Fallout3";
                 }
 
-                var registryKey = Registry.LocalMachine.OpenSubKey(key);
-                if (registryKey == null)
+                using (var registryKey = Registry.LocalMachine.OpenSubKey(key))
                 {
-                    // An empty string means "not installed"; IsInstalled relies on this.
-                    return string.Empty;
+                    if (registryKey == null)
+                    {
+                        // An empty string means "not installed"; IsInstalled relies on this.
+                        return string.Empty;
+                    }
+                    return (string)registryKey.GetValue("Installed Path");
                 }
-                return (string)registryKey.GetValue("Installed Path");
             }
         }
 

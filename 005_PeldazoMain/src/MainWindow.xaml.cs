@@ -80,9 +80,11 @@ namespace Peldazo.Main
         {
             // Reads the default open command for HTML files from the registry, opened read-only.
             string key = @"htmlfile\shell\open\command";
-            RegistryKey registryKey = Registry.ClassesRoot.OpenSubKey(key, false);
-            // get default browser path
-            return ((string)registryKey.GetValue(null, null)).Split('"')[1];
+            using (RegistryKey registryKey = Registry.ClassesRoot.OpenSubKey(key, false))
+            {
+                // get default browser path
+                return ((string)registryKey.GetValue(null, null)).Split('"')[1];
+            }
         }
 
         private void OpenDocumentation()

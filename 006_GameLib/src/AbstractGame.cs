@@ -7,6 +7,7 @@ namespace GameLib {
   /// Base for a game of mod type T; holds the folder settings and the active and installed mod
   /// lists, and raises GameChanged whenever one of them is replaced.
   /// </summary>
+  [Serializable]
   public abstract class AbstractGame<T> : IGame<T>, IGame, ICloneable  where T : IMod
   {
 
@@ -18,6 +19,7 @@ namespace GameLib {
     public abstract void EnableMod(T theMod);
     public abstract void DisableMod(T theMod);
     public abstract bool IsInstalled();
+    [field: NonSerialized]
     public event EventHandler<GameChangedEventArgs> GameChanged;
 
     /// <summary>
@@ -101,7 +103,7 @@ namespace GameLib {
 
     /// <summary>
     /// Deep copy by binary round trip, so the concrete game and everything it references must be
-    /// serializable, or Serialize throws.
+    /// serializable, or Serialize throws. GameChanged handlers are not copied.
     /// </summary>
     public virtual object Clone() {
       BinaryFormatter binFormatter = new BinaryFormatter( );

@@ -23,6 +23,7 @@ namespace GameLib {
     private IList<IModMessage<IMod>> messages = new Collection<IModMessage<IMod>>();
 
     /* Events */
+    [field: NonSerialized]
     public event EventHandler<ModChangedEventArgs> ModChanged;
 
     /* Properties */

@@ -13,6 +13,7 @@ namespace GameLib {
   /// Bindable mod list with text-file and folder import and export, sorting, and Id lookup; list
   /// changes raise BindingList events.
   /// </summary>
+  [Serializable]
   public class AbstractModCollection<T> : BindingList<T>, IModCollection<T>, IModCollection, ICloneable where T : IMod{
 
     /* Events */
@@ -187,7 +188,7 @@ namespace GameLib {
           T newMod = Owner.CreateMod();
           string fileName = null;
           // A dir is joined with a backslash, so lines are taken as names relative to it; without
-          // dir each line is used as the path and no sort happens.
+          // dir each line is used as the path.
           if (dir != null)
             fileName = dir + "\\" + line;
           else
@@ -199,8 +200,7 @@ namespace GameLib {
           newMods.Add(newMod);
           count++;
         }
-        if (dir != null)
-          SortMods(sortBy,dir);
+        SortMods(sortBy,dir);
       }
       OnModListImported(new EventArgs());
       return count;

@@ -6,6 +6,7 @@ namespace GameLib
   /// <summary>
   /// Defines the basic functionalities of a IModMatcher.
   /// </summary>
+  [System.Serializable]
   public abstract partial class AbstractModMatcher<T> : IModMatcher<T> where T : IMod
   {
     #region IModMatcher<T> Members

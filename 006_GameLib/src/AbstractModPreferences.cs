@@ -224,7 +224,7 @@ namespace GameLib
           int.Parse(orderingInfo.GetElementsByTagName("priority")[0].InnerText, CultureInfo.CurrentCulture));
 
         // Parse the load-before element.
-        foreach (XmlElement node in orderingInfo.GetElementsByTagName("load-before")[0].ChildNodes)
+        foreach (XmlNode node in orderingInfo.GetElementsByTagName("load-before")[0].ChildNodes)
         {
           // Only "pattern" children count; other content of load-before and load-after is skipped.
           if (node.NodeType.Equals(XmlNodeType.Element) && node.Name.Equals("pattern"))
@@ -234,7 +234,7 @@ namespace GameLib
         }
 
         // Parse the load-after element.
-        foreach (XmlElement node in orderingInfo.GetElementsByTagName("load-after")[0].ChildNodes)
+        foreach (XmlNode node in orderingInfo.GetElementsByTagName("load-after")[0].ChildNodes)
         {
           if (node.NodeType.Equals(XmlNodeType.Element) && node.Name.Equals("pattern"))
           {
@@ -306,11 +306,18 @@ namespace GameLib
     /// </summary>
     public virtual void Load()
     {
-      // An invalid path leaves the document untouched without throwing.
-      if (this.FilePathIsValid)
+      // Without a document, one with an empty "preferences" root is started, so an invalid path
+      // or a file that does not exist yet leaves preferences to read and set.
+      if (this.DomDocument == null)
       {
-        // OpenOrCreate creates the file if it does not exist yet.
-        using (FileStream fileStream = new FileStream(this.FilePath, FileMode.OpenOrCreate))
+        this.DomDocument = new XmlDocument();
+        this.DomDocument.AppendChild(this.DomDocument.CreateElement("preferences"));
+      }
+
+      // The file is read only once it exists; Save writes it.
+      if (this.FilePathIsValid && File.Exists(this.FilePath))
+      {
+        using (FileStream fileStream = new FileStream(this.FilePath, FileMode.Open))
         {
           // With no resolver, external DTDs and entities are not fetched while loading.
           this.DomDocument.XmlResolver = null;

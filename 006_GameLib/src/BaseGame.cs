@@ -3,6 +3,7 @@ namespace GameLib
   /// <summary>
   /// Provides the properties and methods of a game.
   /// </summary>
+  [System.Serializable]
   public abstract class BaseGame : AbstractGame<BaseMod>
   {
     #region IGame Members

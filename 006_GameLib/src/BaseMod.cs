@@ -3,6 +3,7 @@ namespace GameLib
   /// <summary>
   /// Provides the base implementation of a mod.
   /// </summary>
+  [System.Serializable]
   public class BaseMod : AbstractMod
   {
     /// <summary>

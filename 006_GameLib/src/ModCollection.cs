@@ -3,6 +3,7 @@ namespace GameLib
   /// <summary>
   /// Provides the properties and methods of a mods collection.
   /// </summary>
+  [System.Serializable]
   public class ModCollection<T> : AbstractModCollection<T> where T : IMod
   {
     /// <summary>

@@ -3,6 +3,7 @@ namespace GameLib
   /// <summary>
   /// Provides the properties and methods of a mod conflict.
   /// </summary>
+  [System.Serializable]
   public class ModConflict<T> : AbstractModMatcher<T>, IModConflict<T> where T : IMod
   {
     #region Constructors

@@ -3,6 +3,7 @@ namespace GameLib
   /// <summary>
   /// Provides the properties and methods of a mod dependency.
   /// </summary>
+  [System.Serializable]
   public class ModDependency<T> : AbstractModMatcher<T>, IModDependency<T> where T : IMod
   {
     /// <summary>

@@ -3,6 +3,7 @@ namespace GameLib
   /// <summary>
   /// Provides the properties and methods of a mod message.
   /// </summary>
+  [System.Serializable]
   public class ModMessage<T> : AbstractModMatcher<T>, IModMessage<T> where T : IMod
   {
     /// <summary>

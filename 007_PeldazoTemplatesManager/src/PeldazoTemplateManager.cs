@@ -279,8 +279,9 @@ namespace Peldazo.Templates.Manager
             templateList.Items.AddRange(files);
             // Setting SelectedIndex raises SelectedValueChanged, which reopens the chosen file and
             // fills the table. After a reload the list starts cleared, so this always counts as a
-            // change.
-            templateList.SelectedIndex = selectedIndex;
+            // change. A folder with no templates leaves nothing to select.
+            if (files.Length > 0)
+                templateList.SelectedIndex = selectedIndex;
         }
 
 
@@ -410,10 +411,12 @@ namespace Peldazo.Templates.Manager
                 ModNode node = (ModNode)templateTable.GetModelObject(selIndex);
                 moved.Add(node);
                 // The target is the mod above, and for moving down the mod below, in the template
-                // as the earlier moves of this loop left it.
+                // as the earlier moves of this loop left it. A mod at the end, or next to a selected
+                // mod that stayed there, stays too.
                 List<ModNode> mods = SelectedTemplate.Mods;
-                ModNode target = mods[mods.IndexOf(node) - 1];
-                SelectedTemplate.InsertBefore(node, target);
+                int index = mods.IndexOf(node);
+                if (index > 0 && !moved.Contains(mods[index - 1]))
+                    SelectedTemplate.InsertBefore(node, mods[index - 1]);
             }
             templateTable.SetObjects(SelectedTemplate.Mods);
             // The moved mods stay selected after the rebuild, so repeated clicks keep moving the
@@ -434,8 +437,9 @@ namespace Peldazo.Templates.Manager
                 ModNode node = (ModNode)templateTable.GetModelObject(templateTable.SelectedIndices[i]);
                 moved.Add(node);
                 List<ModNode> mods = SelectedTemplate.Mods;
-                ModNode target = mods[mods.IndexOf(node) + 1]; 
-                SelectedTemplate.InsertAfter(node, target);
+                int index = mods.IndexOf(node);
+                if (index < mods.Count - 1 && !moved.Contains(mods[index + 1]))
+                    SelectedTemplate.InsertAfter(node, mods[index + 1]);
             }
             templateTable.SetObjects(SelectedTemplate.Mods);
             templateTable.SelectObjects(moved);
@@ -473,7 +477,7 @@ namespace Peldazo.Templates.Manager
                        if (MessageBox.Show(this, "Are you sure you would like to delete template " + selected + "?", "Confirm Deletion", MessageBoxButtons.YesNo).Equals(DialogResult.Yes))
                        {
                            // SelectedTemplate still names the deleted file, so the reload finds no
-                           // match and selects the first entry.
+                           // match and selects the first entry, if one is left.
                            File.Delete(delFile);
                            ReloadTemplateList();
                        }
