@@ -51,7 +51,7 @@ namespace Peldazo.Templates.Manager
         private void templateTable_LostFocus(object sender, EventArgs e)
         {
             removeModButton.Enabled = false;
-            toolStripButton6.Enabled = false;
+            copyModButton.Enabled = false;
             moveModUpButton.Enabled = false;
             moveModDownButton.Enabled = false;
         }
@@ -166,9 +166,9 @@ namespace Peldazo.Templates.Manager
             foreach (int selIndex in templateTable.SelectedIndices)
             {
                 ModNode mod = (ModNode)templateTable.GetItem(selIndex).RowObject;
-                ModView m = new ModView(this, mod);
-                m.FormClosed += modView_FormClosed;
-                m.Show(this);
+                ModView modView = new ModView(this, mod);
+                modView.FormClosed += modView_FormClosed;
+                modView.Show(this);
             }
         }
 
@@ -236,7 +236,7 @@ namespace Peldazo.Templates.Manager
             removeModButton.Enabled = (count > 0);
             // Copy works on a single row because it reads SelectedIndex. Remove and move handle
             // any non-empty selection.
-            toolStripButton6.Enabled = (count.Equals(1));
+            copyModButton.Enabled = (count.Equals(1));
             moveModUpButton.Enabled = (count > 0);
             moveModDownButton.Enabled = (count > 0);
         }
@@ -255,22 +255,22 @@ namespace Peldazo.Templates.Manager
 
         private void PopulateTemplateList()
         {
-            string tDir = PeldazoPreferences.Default.TemplatePreferences.TemplateDir;
+            string templateDir = PeldazoPreferences.Default.TemplatePreferences.TemplateDir;
             // Preferences supply the default file only on first load. Later reloads keep the
             // current SelectedTemplate, so a template just created or copied is the one selected
             // afterwards.
             if (SelectedTemplate == null)
             {
-                string tFile = tDir + "\\" + PeldazoPreferences.Default.TemplatePreferences.TemplateFile;
-                SelectedTemplate = new PeldazoTemplate(tFile);
+                string templateFile = templateDir + "\\" + PeldazoPreferences.Default.TemplatePreferences.TemplateFile;
+                SelectedTemplate = new PeldazoTemplate(templateFile);
             }
-            string[] files = Directory.GetFiles(tDir, "*.xml", SearchOption.TopDirectoryOnly);
+            string[] files = Directory.GetFiles(templateDir, "*.xml", SearchOption.TopDirectoryOnly);
             int j = 0;
             int selectedIndex = 0;
             string selected = Path.GetFileNameWithoutExtension(SelectedTemplate.File);
-            foreach (string n in files)
+            foreach (string file in files)
             {
-                files[j] = Path.GetFileNameWithoutExtension(n);
+                files[j] = Path.GetFileNameWithoutExtension(file);
                 // File names are compared ignoring case. If several match, the last one wins. With
                 // no match, the first entry is selected.
                 if (files[j].Equals(selected, StringComparison.CurrentCultureIgnoreCase)) selectedIndex = j;
@@ -376,7 +376,7 @@ namespace Peldazo.Templates.Manager
         /// <summary>
         /// Copies an existing mod entry
         /// </summary>
-        private void toolStripButton6_Click(object sender, EventArgs e)
+        private void copyModButton_Click(object sender, EventArgs e)
         {
             int index = templateTable.SelectedIndex;
             if (index < 0) return;
@@ -547,7 +547,7 @@ namespace Peldazo.Templates.Manager
             this.toolStrip2 = new System.Windows.Forms.ToolStrip();
             this.addModButton = new System.Windows.Forms.ToolStripButton();
             this.removeModButton = new System.Windows.Forms.ToolStripButton();
-            this.toolStripButton6 = new System.Windows.Forms.ToolStripButton();
+            this.copyModButton = new System.Windows.Forms.ToolStripButton();
             this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
             this.moveModUpButton = new System.Windows.Forms.ToolStripButton();
             this.moveModDownButton = new System.Windows.Forms.ToolStripButton();
@@ -746,7 +746,7 @@ namespace Peldazo.Templates.Manager
             this.toolStrip2.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.addModButton,
             this.removeModButton,
-            this.toolStripButton6,
+            this.copyModButton,
             this.toolStripSeparator1,
             this.moveModUpButton,
             this.moveModDownButton});
@@ -776,16 +776,16 @@ namespace Peldazo.Templates.Manager
             this.removeModButton.Text = "Remove Mod";
             this.removeModButton.Click += new System.EventHandler(this.removeModButton_Click);
             // 
-            // toolStripButton6
+            // copyModButton
             // 
-            this.toolStripButton6.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.toolStripButton6.Enabled = false;
-            this.toolStripButton6.Image = ToolbarButtons.bookmark_16;
-            this.toolStripButton6.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.toolStripButton6.Name = "toolStripButton6";
-            this.toolStripButton6.Size = new System.Drawing.Size(23, 22);
-            this.toolStripButton6.Text = "Copy Mod";
-            this.toolStripButton6.Click += new System.EventHandler(this.toolStripButton6_Click);
+            this.copyModButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            this.copyModButton.Enabled = false;
+            this.copyModButton.Image = ToolbarButtons.bookmark_16;
+            this.copyModButton.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.copyModButton.Name = "copyModButton";
+            this.copyModButton.Size = new System.Drawing.Size(23, 22);
+            this.copyModButton.Text = "Copy Mod";
+            this.copyModButton.Click += new System.EventHandler(this.copyModButton_Click);
             // 
             // toolStripSeparator1
             // 
@@ -914,7 +914,7 @@ namespace Peldazo.Templates.Manager
         private ToolStrip toolStrip2;
         private ToolStripButton addModButton;
         private ToolStripButton removeModButton;
-        private ToolStripButton toolStripButton6;
+        private ToolStripButton copyModButton;
         private ToolStripSeparator toolStripSeparator1;
         private ToolStripButton moveModUpButton;
         private ToolStripButton moveModDownButton;
