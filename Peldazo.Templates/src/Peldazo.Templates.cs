@@ -112,8 +112,8 @@ namespace Peldazo.Templates
 			// An object of another type, or null, is not equal. Two matchers are equal only when
 			// they wrap the very same XmlElement instance. XmlNode keeps reference equality, so a
 			// cloned copy is not equal to its source.
-			AbstractMatchingNode mn = obj as AbstractMatchingNode;
-			return mn != null && this.Node.Equals(mn.Node);
+			AbstractMatchingNode other = obj as AbstractMatchingNode;
+			return other != null && this.Node.Equals(other.Node);
 		}
 		/// <summary>
 		/// Returns the hashcode of the underlying xml node.
@@ -381,9 +381,9 @@ namespace Peldazo.Templates
 			doc.AppendChild(doc.CreateElement("mods"));
 			// Only the schema's source location is recorded. The document is not validated against
 			// it here.
-			XmlSchema s = new XmlSchema();
-			s.SourceUri = preferences.SchemaDir + "\\" + preferences.SchemaFile;
-			doc.Schemas.Add(s);
+			XmlSchema schema = new XmlSchema();
+			schema.SourceUri = preferences.SchemaDir + "\\" + preferences.SchemaFile;
+			doc.Schemas.Add(schema);
 
 			// Writes the creation time in local time using the xml date format.
 			doc.DocumentElement.SetAttribute("created", XmlConvert.ToString(DateTime.Now, XmlDateTimeSerializationMode.Local));
@@ -486,8 +486,8 @@ namespace Peldazo.Templates
 					XmlElement element = (XmlElement)child;
 					if (element.Name.Equals("mod", StringComparison.CurrentCultureIgnoreCase))
 					{
-						XmlAttribute a = element.GetAttributeNode("id");
-						if (id.Equals(a.Value, StringComparison.CurrentCultureIgnoreCase))
+						XmlAttribute idAttribute = element.GetAttributeNode("id");
+						if (id.Equals(idAttribute.Value, StringComparison.CurrentCultureIgnoreCase))
 						{
 							return child;
 						}
@@ -573,9 +573,7 @@ namespace Peldazo.Templates
 			if (!loaded) Load();
 
 			XmlNodeList modNodes = domDocument.DocumentElement.ChildNodes;
-			int i = 0;
-			int index = 0;
-			for (i = 0; i < modNodes.Count; i++)
+			for (int i = 0; i < modNodes.Count; i++)
 			{
 				XmlNode mod = modNodes.Item(i);
 				if (mod.NodeType == XmlNodeType.Element)
@@ -609,10 +607,9 @@ namespace Peldazo.Templates
 
 							// Process conflict nodes
 							XmlNodeList conflictsParentNodes = modElement.GetElementsByTagName("conflicts");
-							int j = 0;
 							// The mod's conflicts, dependencies and messages are replaced, so a
 							// populated mod holds its template's rules once.
-							for (j = 0; j < conflictsParentNodes.Count; j++)
+							for (int j = 0; j < conflictsParentNodes.Count; j++)
 							{
 								XmlElement parentNode = (XmlElement)conflictsParentNodes.Item(j);
 								XmlNodeList conflictNodes = parentNode.GetElementsByTagName("conflict");
@@ -630,8 +627,7 @@ namespace Peldazo.Templates
 
 							// Process dependency nodes
 							XmlNodeList dependenciesParentNodes = modElement.GetElementsByTagName("dependencies");
-							j = 0;
-							for (j = 0; j < dependenciesParentNodes.Count; j++)
+							for (int j = 0; j < dependenciesParentNodes.Count; j++)
 							{
 								XmlElement parentNode = (XmlElement)dependenciesParentNodes.Item(j);
 								XmlNodeList dependenciesNodes = parentNode.GetElementsByTagName("dependency");
@@ -648,8 +644,7 @@ namespace Peldazo.Templates
 
 							// Process message nodes
 							XmlNodeList messagesParentNodes = modElement.GetElementsByTagName("messages");
-							j = 0;
-							for (j = 0; j < messagesParentNodes.Count; j++)
+							for (int j = 0; j < messagesParentNodes.Count; j++)
 							{
 								XmlElement parentNode = (XmlElement)messagesParentNodes.Item(j);
 								XmlNodeList messageNodes = parentNode.GetElementsByTagName("message");
@@ -666,7 +661,6 @@ namespace Peldazo.Templates
 									matchingMod.AddMessage(new ModMessage<IMod>(matchingMod, path, filePattern, message, ifMissing));
 								}
 							}
-							index++;
 						}
 					}
 				}
@@ -691,14 +685,13 @@ namespace Peldazo.Templates
 			// with installed mods [A, B, C] and a template listing C then A, the result is [C, A,
 			// B] and the method returns 2.
 			XmlNodeList modNodes = domDocument.DocumentElement.ChildNodes;
-			int i = 0;
 			int index = 0;
-			for (i = 0; i < modNodes.Count; i++)
+			for (int i = 0; i < modNodes.Count; i++)
 			{
 				XmlNode mod = modNodes.Item(i);
 				if (mod.NodeType == XmlNodeType.Element)
 				{
-					XmlElement modElement = (XmlElement)modNodes.Item(i);
+					XmlElement modElement = (XmlElement)mod;
 					string id = modElement.GetAttribute("id");
 					IModCollection<Fallout3Mod> matching = mods.Find("Id",id);
 					if (matching.Count > 0)
@@ -727,10 +720,10 @@ namespace Peldazo.Templates
 		{
 			// The element is created in this template's document but is not attached. Call Add or
 			// one of the Insert methods to put it in the tree.
-			ModNode mn = new ModNode(this, DomDocument.CreateElement("mod"));
-			mn.Owner = this;
-			mn.Id = id;
-			return mn;
+			ModNode modNode = new ModNode(this, DomDocument.CreateElement("mod"));
+			modNode.Owner = this;
+			modNode.Id = id;
+			return modNode;
 		}
 	}
 
@@ -782,7 +775,7 @@ namespace Peldazo.Templates
 	public class ModNode
 	{
 		/// <summary>
-		/// A reference to the underlying XmlNode of this mod node. This is the specific node within a fomstemplate, not the
+		/// A reference to the underlying XmlNode of this mod node. This is the specific node within a template, not the
 		/// entire document.
 		/// </summary>
 		public XmlElement Node { get; set; }
@@ -936,9 +929,9 @@ namespace Peldazo.Templates
 				{
 					oldNotes[i].ParentNode.RemoveChild(oldNotes[i]);
 				}
-				XmlElement e = Node.OwnerDocument.CreateElement("notes");
-				e.InnerText = value;
-				Node.AppendChild(e);
+				XmlElement notes = Node.OwnerDocument.CreateElement("notes");
+				notes.InnerText = value;
+				Node.AppendChild(notes);
 			}
 		}
 		/// <summary>
@@ -948,17 +941,17 @@ namespace Peldazo.Templates
 		{
 			get
 			{
-				List<ConflictNode> df = new List<ConflictNode>();
+				List<ConflictNode> conflicts = new List<ConflictNode>();
 				// Takes every "conflict" element under every "conflicts" element at any depth and
 				// returns them in document order. The list is rebuilt on each call.
 				foreach (XmlElement root in Node.GetElementsByTagName("conflicts"))
 				{
 					foreach (XmlElement child in root.GetElementsByTagName("conflict"))
 					{
-						df.Add(new ConflictNode(this, child));
+						conflicts.Add(new ConflictNode(this, child));
 					}
 				}
-				return df;
+				return conflicts;
 			}
 		}
 		/// <summary>
@@ -968,15 +961,15 @@ namespace Peldazo.Templates
 		{
 			get
 			{
-				List<DependencyNode> df = new List<DependencyNode>();
+				List<DependencyNode> dependencies = new List<DependencyNode>();
 				foreach (XmlElement root in Node.GetElementsByTagName("dependencies"))
 				{
 					foreach (XmlElement child in root.GetElementsByTagName("dependency"))
 					{
-						df.Add(new DependencyNode(this, child));
+						dependencies.Add(new DependencyNode(this, child));
 					}
 				}
-				return df;
+				return dependencies;
 			}
 		}
 		/// <summary>
@@ -986,15 +979,15 @@ namespace Peldazo.Templates
 		{
 			get
 			{
-				List<MessageNode> df = new List<MessageNode>();
+				List<MessageNode> messages = new List<MessageNode>();
 				foreach (XmlElement root in Node.GetElementsByTagName("messages"))
 				{
 					foreach (XmlElement child in root.GetElementsByTagName("message"))
 					{
-						df.Add(new MessageNode(this, child));
+						messages.Add(new MessageNode(this, child));
 					}
 				}
-				return df;
+				return messages;
 			}
 		}
 
@@ -1079,8 +1072,7 @@ namespace Peldazo.Templates
 					else
 					{
 						int parentIndex = index - runningCount;
-						ConflictNode cf = new ConflictNode(this,(XmlElement)conflicts[parentIndex]);
-						return cf;
+						return new ConflictNode(this, (XmlElement)conflicts[parentIndex]);
 					}
 				}
 			}
@@ -1208,16 +1200,15 @@ namespace Peldazo.Templates
 				int runningCount = 0;
 				foreach (XmlElement parent in root)
 				{
-					XmlNodeList conflicts = parent.GetElementsByTagName("dependency");
-					if (runningCount + conflicts.Count <= index)
+					XmlNodeList dependencies = parent.GetElementsByTagName("dependency");
+					if (runningCount + dependencies.Count <= index)
 					{
-						runningCount += conflicts.Count;
+						runningCount += dependencies.Count;
 					}
 					else
 					{
 						int parentIndex = index - runningCount;
-						DependencyNode cf = new DependencyNode(this, (XmlElement)conflicts[parentIndex]);
-						return cf;
+						return new DependencyNode(this, (XmlElement)dependencies[parentIndex]);
 					}
 				}
 			}
@@ -1235,15 +1226,15 @@ namespace Peldazo.Templates
 				int runningCount = 0;
 				foreach (XmlElement parent in root)
 				{
-					XmlNodeList conflicts = parent.GetElementsByTagName("dependency");
-					if (runningCount + conflicts.Count <= index)
+					XmlNodeList dependencies = parent.GetElementsByTagName("dependency");
+					if (runningCount + dependencies.Count <= index)
 					{
-						runningCount += conflicts.Count;
+						runningCount += dependencies.Count;
 					}
 					else
 					{
 						int parentIndex = index - runningCount;
-						parent.RemoveChild(conflicts[parentIndex]);
+						parent.RemoveChild(dependencies[parentIndex]);
 						break;
 					}
 				}
@@ -1292,16 +1283,15 @@ namespace Peldazo.Templates
 				int runningCount = 0;
 				foreach (XmlElement parent in root)
 				{
-					XmlNodeList conflicts = parent.GetElementsByTagName("message");
-					if (runningCount + conflicts.Count <= index)
+					XmlNodeList messages = parent.GetElementsByTagName("message");
+					if (runningCount + messages.Count <= index)
 					{
-						runningCount += conflicts.Count;
+						runningCount += messages.Count;
 					}
 					else
 					{
 						int parentIndex = index - runningCount;
-						MessageNode cf = new MessageNode(this, (XmlElement)conflicts[parentIndex]);
-						return cf;
+						return new MessageNode(this, (XmlElement)messages[parentIndex]);
 					}
 				}
 			}
@@ -1319,15 +1309,15 @@ namespace Peldazo.Templates
 				int runningCount = 0;
 				foreach (XmlElement parent in root)
 				{
-					XmlNodeList conflicts = parent.GetElementsByTagName("message");
-					if (runningCount + conflicts.Count <= index)
+					XmlNodeList messages = parent.GetElementsByTagName("message");
+					if (runningCount + messages.Count <= index)
 					{
-						runningCount += conflicts.Count;
+						runningCount += messages.Count;
 					}
 					else
 					{
 						int parentIndex = index - runningCount;
-						parent.RemoveChild(conflicts[parentIndex]);
+						parent.RemoveChild(messages[parentIndex]);
 						break;
 					}
 				}
@@ -1351,10 +1341,10 @@ namespace Peldazo.Templates
 		{
 			// The element comes from the template's document and is left unattached until it is
 			// passed to AddConflict.
-			ConflictNode cn = new ConflictNode(this, Owner.DomDocument.CreateElement("conflict"));
-			cn.Owner = this;
-			cn.FilePattern = filePattern;
-			return cn;
+			ConflictNode conflictNode = new ConflictNode(this, Owner.DomDocument.CreateElement("conflict"));
+			conflictNode.Owner = this;
+			conflictNode.FilePattern = filePattern;
+			return conflictNode;
 		}
 		/// <summary>
 		/// Creates a DependencyNode within the context of the modnode and the template.
@@ -1363,10 +1353,10 @@ namespace Peldazo.Templates
 		/// <returns></returns>
 		public DependencyNode CreateDependencyNode(string filePattern)
 		{
-			DependencyNode cn = new DependencyNode(this, Owner.DomDocument.CreateElement("dependency"));
-			cn.Owner = this;
-			cn.FilePattern = filePattern;
-			return cn;
+			DependencyNode dependencyNode = new DependencyNode(this, Owner.DomDocument.CreateElement("dependency"));
+			dependencyNode.Owner = this;
+			dependencyNode.FilePattern = filePattern;
+			return dependencyNode;
 		}
 		/// <summary>
 		/// Creates a MessageNode within the context of the modnode and the template.
@@ -1377,10 +1367,10 @@ namespace Peldazo.Templates
 		{
 			// The element comes from the template's document and is left unattached until it is
 			// passed to AddMessage.
-			MessageNode cn = new MessageNode(this, Owner.DomDocument.CreateElement("message"));
-			cn.Owner = this;
-			cn.Message = message;
-			return cn;
+			MessageNode messageNode = new MessageNode(this, Owner.DomDocument.CreateElement("message"));
+			messageNode.Owner = this;
+			messageNode.Message = message;
+			return messageNode;
 		}
 		/// <summary>
 		/// Creates a MessageNode within the context of the modnode and the template.
@@ -1390,9 +1380,9 @@ namespace Peldazo.Templates
 		/// <returns></returns>
 		public MessageNode CreateMessageNode(string filePattern, string message)
 		{
-			MessageNode cn = CreateMessageNode(message);
-			cn.FilePattern = filePattern;
-			return cn;
+			MessageNode messageNode = CreateMessageNode(message);
+			messageNode.FilePattern = filePattern;
+			return messageNode;
 		}
 
 
@@ -1416,8 +1406,8 @@ namespace Peldazo.Templates
 		{
 			// Other types and null are not equal. Equality holds only when both wrappers share the
 			// same element instance.
-			ModNode mn = obj as ModNode;
-			return mn != null && this.Node.Equals(mn.Node);
+			ModNode other = obj as ModNode;
+			return other != null && this.Node.Equals(other.Node);
 		}
 		/// <summary>
 		/// Returns the hashcode of the underlying xml node.
