@@ -112,7 +112,7 @@ namespace GameLib {
       mStream.Flush();
       mStream.Position = 0;
 
-      return (IGame<T>) binFormatter.Deserialize(mStream);
+      return binFormatter.Deserialize(mStream);
     }
 
     /// <summary>

@@ -358,7 +358,7 @@ namespace GameLib {
       mStream.Flush();
       mStream.Position = 0;
 
-      return (IMod) binFormatter.Deserialize(mStream);
+      return binFormatter.Deserialize(mStream);
     }
     protected void OnModChanged(ModChangedEventArgs eventArgs) {
       if (ModChanged != null)

@@ -65,12 +65,7 @@ namespace GameLib {
       if (!overwrite  && File.Exists(textFile))
         throw new IOException(textFile + " exists and was not overwritten");
       int count = 0;
-      bool append = false;
-      if (overwrite)
-        append = false;
-      else
-        append = true;
-      using (StreamWriter writer = new StreamWriter(textFile, append)) {
+      using (StreamWriter writer = new StreamWriter(textFile, !overwrite)) {
         using (TextWriter syncedWriter = TextWriter.Synchronized(writer)) {
           foreach (T mod in this) {
             // Ids are separated by newlines with none after the last, so three mods give three
@@ -152,17 +147,17 @@ namespace GameLib {
 
       // Only the top folder is scanned; each file becomes a mod with its file name as Id and its
       // name without extension as Title.
-      string[] fppFiles = Directory.GetFiles(dir, searchPattern, SearchOption.TopDirectoryOnly);
+      string[] modFiles = Directory.GetFiles(dir, searchPattern, SearchOption.TopDirectoryOnly);
       int count = 0;
       
       //Bulk of method locked
       lock (this.Items) {
         //Go through all files and create mod objects
-        foreach (string fppFile in fppFiles) {
+        foreach (string modFile in modFiles) {
           T newMod = Owner.CreateMod();
-          newMod.Id = Path.GetFileName(fppFile);
-          newMod.File = fppFile;
-          newMod.Title = Path.GetFileNameWithoutExtension(fppFile);
+          newMod.Id = Path.GetFileName(modFile);
+          newMod.File = modFile;
+          newMod.Title = Path.GetFileNameWithoutExtension(modFile);
           this.Add(newMod);
           newMods.Add(newMod);
           count++;
@@ -282,7 +277,7 @@ namespace GameLib {
       mStream.Flush();
       mStream.Position = 0;
 
-      return (IModCollection<T>) binFormatter.Deserialize(mStream);
+      return binFormatter.Deserialize(mStream);
     }
 
     protected void OnModListImported(EventArgs eventArgs) {

@@ -157,7 +157,7 @@ namespace GameLib
     {
       // An empty exclusion collection excludes nothing beyond the owner, which Matches(T) already
       // skips.
-      return this.Matches(modList, (IModCollection<T>)new ModCollection<T>(this.Owner.Owner as IGame<T>));
+      return this.Matches(modList, new ModCollection<T>(this.Owner.Owner as IGame<T>));
     }
 
     /// <summary>

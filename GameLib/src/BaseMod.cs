@@ -26,7 +26,7 @@ namespace GameLib
     /// </summary>
     /// <param name="owner">The game instance associated with the instance.</param>
     /// <param name="id">The id.</param>
-    public BaseMod(IGame<IMod> owner, string id) : this((IGame)owner)
+    public BaseMod(IGame<IMod> owner, string id) : this(owner)
     {
       // Constructors chain, so each longer overload sets the owner and every earlier field first.
       this.Id = id;

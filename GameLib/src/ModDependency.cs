@@ -57,7 +57,7 @@ namespace GameLib
     public override object Clone()
     {
       // MemberwiseClone is shallow, so the clone shares the same Owner mod and strings.
-      return (IModDependency<T>)this.MemberwiseClone();
+      return this.MemberwiseClone();
     }
     #endregion
   }

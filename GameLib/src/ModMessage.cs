@@ -73,7 +73,7 @@ namespace GameLib
     public override object Clone()
     {
       // MemberwiseClone is shallow, so the clone shares the same Owner mod and strings.
-      return (IModMessage<T>)this.MemberwiseClone();
+      return this.MemberwiseClone();
     }
   }
 }

@@ -68,9 +68,7 @@ namespace Peldazo.Main {
         public ModCollection<Fallout3Mod> Conflicts {
             get {
                 ModCollection<Fallout3Mod> conflictingMods = new ModCollection<Fallout3Mod>(Game);
-                ModConflict<IMod> conflict;
-                foreach (IModConflict<IMod> modConflict in (Mod as AbstractMod).Conflicts) {
-                    conflict = (ModConflict<IMod>)modConflict;
+                foreach (IModConflict<IMod> conflict in Mod.Conflicts) {
                     foreach (Fallout3Mod mod in Game.ActiveMods) {
                         if (conflict.Matches(mod)) {
                             // Adds the installed entry equal to the active mod. A mod matching
